@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum ImageType
+{
+	RuleThumbnail,
+	LabThumbnail,
+	NameImage,
+}
