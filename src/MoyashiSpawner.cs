@@ -15,6 +15,7 @@ public struct SpawnInfo{
 }
 public class MoyashiSpawner : SingletonMonoBehaviour<MoyashiSpawner>
 {
+	private const float TILE_SIZE = 5.0f;
 	public GameObject setMoyahiobj_;
 	// DLCその他追加
 	public GameObject setWitherMoyashiObj_;
@@ -86,6 +87,27 @@ public class MoyashiSpawner : SingletonMonoBehaviour<MoyashiSpawner>
 			}
 		}
 		SingletonMonoBehaviour<GameSystemManager>.Instance.MoyashiRule = moyashiRule;
+		SpawnList = GetSpawnList (SingletonMonoBehaviour<GameSystemManager>.Instance.tiledMapJson_);
+	}
+
+	/// <summary>
+	/// Every tile of the stage's map whose id is a facing (Moyashi.State 5 to 8) is a slot facing
+	/// that way. The map is centred on the field, TILE_SIZE units to a tile, row 0 at the top.
+	/// </summary>
+	private List<SpawnInfo> GetSpawnList(string tiledMapJson){
+		List<SpawnInfo> spawnList = new List<SpawnInfo> ();
+		JsonNode map = JsonNode.Parse (tiledMapJson);
+		int width = (int)map ["width"].Get<long> ();
+		int height = (int)map ["height"].Get<long> ();
+		JsonNode data = map ["layers"] [0] ["data"];
+		for (int i = 0; i < data.Count; i++) {
+			int tile = (int)data [i].Get<long> ();
+			if (tile >= (int)Moyashi.State.Up && tile <= (int)Moyashi.State.Left) {
+				Vector3 position = new Vector3 ((i % width - (width - 1) / 2f) * TILE_SIZE, ((height - 1) / 2f - i / width) * TILE_SIZE, 0);
+				spawnList.Add (new SpawnInfo (position, (Moyashi.State)tile));
+			}
+		}
+		return spawnList;
 	}
 
 	public void Start(){

@@ -43,8 +43,8 @@ public class PrevNextButton : CommonButton {
 	}
 
 	public void PrevFacility() {
-		// Stops at 1, while PrevButton only disables itself at 0 or below.
-		if(SingletonMonoBehaviour<StageSelectControlelr>.Instance.changeFacility || SingletonMonoBehaviour<SceneManager>.Instance.SelectedFacilityID <= 1) {
+		// Stops at the first facility (0), where PrevButton disables itself.
+		if(SingletonMonoBehaviour<StageSelectControlelr>.Instance.changeFacility || SingletonMonoBehaviour<SceneManager>.Instance.SelectedFacilityID <= 0) {
 			return;
 		}
 

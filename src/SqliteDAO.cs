@@ -23,6 +23,7 @@ public class SqliteDAO
     private const int SQLITE_NULL = 5;
 
     private const string DB_AES_FLAG = "galretro";
+    private static readonly IntPtr SQLITE_TRANSIENT = new IntPtr(-1);
 
 
     //sqliteセットアップ
@@ -71,6 +72,15 @@ public class SqliteDAO
 	
 	[DllImport("__Internal", EntryPoint="sqlite3_column_bytes")]
     private static extern int sqlite3_column_bytes(IntPtr stmHandle, int iCol);
+
+	[DllImport("__Internal", EntryPoint="sqlite3_bind_int")]
+    private static extern int sqlite3_bind_int(IntPtr stmHandle, int iParam, int value);
+
+	[DllImport("__Internal", EntryPoint="sqlite3_bind_double")]
+    private static extern int sqlite3_bind_double(IntPtr stmHandle, int iParam, double value);
+
+	[DllImport("__Internal", EntryPoint="sqlite3_bind_text")]
+    private static extern int sqlite3_bind_text(IntPtr stmHandle, int iParam, byte[] value, int nByte, IntPtr destructor);
 	
 #else
     [DllImport ("sqlite3", EntryPoint="sqlite3_open")]
@@ -117,6 +127,15 @@ public class SqliteDAO
 
     [DllImport ("sqlite3", EntryPoint="sqlite3_column_bytes")]
     private static extern int sqlite3_column_bytes(IntPtr stmHandle, int iCol);
+
+    [DllImport ("sqlite3", EntryPoint="sqlite3_bind_int")]
+    private static extern int sqlite3_bind_int(IntPtr stmHandle, int iParam, int value);
+
+    [DllImport ("sqlite3", EntryPoint="sqlite3_bind_double")]
+    private static extern int sqlite3_bind_double(IntPtr stmHandle, int iParam, double value);
+
+    [DllImport ("sqlite3", EntryPoint="sqlite3_bind_text")]
+    private static extern int sqlite3_bind_text(IntPtr stmHandle, int iParam, byte[] value, int nByte, IntPtr destructor);
 	#endif
 
     //enc/dec
@@ -274,8 +293,6 @@ public class SqliteDAO
 
     public int CreateTable()
     {
-        DropTable();
-
         //アクセスアラート
         int ret = SQLiteOpen();
         if (ret != 0)
@@ -350,6 +367,27 @@ public class SqliteDAO
             Debug.Log(Marshal.PtrToStringAnsi(errMsg));
         }
         return stmHandle;
+    }
+
+    //値のバインド（?の順に1から）
+    private void Bind(IntPtr stmHandle, object[] values)
+    {
+        for (int i = 0; i < values.Length; i++)
+        {
+            if (values[i] is int)
+            {
+                sqlite3_bind_int(stmHandle, i + 1, (int)values[i]);
+            }
+            else if (values[i] is double)
+            {
+                sqlite3_bind_double(stmHandle, i + 1, (double)values[i]);
+            }
+            else
+            {
+                byte[] text = System.Text.Encoding.UTF8.GetBytes(values[i].ToString());
+                sqlite3_bind_text(stmHandle, i + 1, text, text.Length, SQLITE_TRANSIENT);
+            }
+        }
     }
 
     //初期データ登録（初回のみ）
@@ -432,11 +470,12 @@ public class SqliteDAO
     }
 
     //クエリ実行
-    public void ExecuteNonQuery(string query, bool dbOpenFlag = true)
+    public void ExecuteNonQuery(string query, bool dbOpenFlag = true, object[] values = null)
     {
         if (dbOpenFlag) SQLiteOpen();
 
         IntPtr stmHandle = Prepare(query);
+        if (values != null) Bind(stmHandle, values);
         if (sqlite3_step(stmHandle) != SQLITE_DONE)
         {
             Debug.Log("Could not execute SQL statement.");
@@ -449,7 +488,7 @@ public class SqliteDAO
     }
 
     //クエリ実行(結果を受け取る用)
-    public DataTable ExecuteQuery(string query, bool dbOpenFlag = true)
+    public DataTable ExecuteQuery(string query, bool dbOpenFlag = true, object[] values = null)
     {
         if (dbOpenFlag){
             if (SQLiteOpen() != 0)
@@ -459,6 +498,7 @@ public class SqliteDAO
         }
 
         IntPtr stmHandle = Prepare(query);
+        if (values != null) Bind(stmHandle, values);
 
         int columnnum = sqlite3_column_count(stmHandle);
         DataTable dataTable = new DataTable();

@@ -188,7 +188,7 @@ public class WatchInput : MonoBehaviour
 
 	void ShowInsentiveNoti()
 	{
-		if (SingletonMonoBehaviour<StageSelectControlelr>.Instance.CanReward == true)
+		if (SingletonMonoBehaviour<DataManager>.Instance.CanShareReward == true)
 		{
 			GameObject.Find("WatchCanvas").transform.FindChild("IncentiveNotiPanel").gameObject.SetActive(true);
 		}

@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public static partial class Scenes
+{
+    private static IEnumerable<GameObject> GamePlayScene()
+    {
+        yield return Place<GameSystemManager>("GameSystemManager");
+        yield return Place<MoyashiSpawner>("MoyashiSpawner");
+    }
+}

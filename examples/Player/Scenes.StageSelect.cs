@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public static partial class Scenes
+{
+    /// <summary>
+    /// The stage select: the controller (it builds StageSelectUI(Clone)), then the notice sprout
+    /// that places itself beside that UI.
+    /// </summary>
+    private static IEnumerable<GameObject> StageSelectScene()
+    {
+        yield return Place<StageSelectControlelr>("StageSelectControlelr");
+        yield return Place<oshiraseMoyashiPositionController>("oshirase_moyashi");
+    }
+}
