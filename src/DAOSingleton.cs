@@ -34,9 +34,6 @@ public class DAOSingleton : SingletonMonoBehaviour<DAOSingleton>
         values.Add(6);
         values.Add("hogename");
 
-        // The same row object is added twice, so both entries carry id 6. Inserting them into a
-        // primary-key column gives duplicate ids.
-        valuesSet.Add(values);
         valuesSet.Add(values);
 
         Params.InsertParseData(valuesSet);

@@ -166,7 +166,6 @@ public class SqliteDAO
         row.Add(3);
         row.Add("hogename");
         wholeData.Add(row);
-        wholeData.Add(row);
         InsertParseData(wholeData);
     }
 

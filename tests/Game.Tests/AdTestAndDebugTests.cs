@@ -1,0 +1,48 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The ad test screen (StartUp), the debug helpers and the analytics events.
+/// </summary>
+public class AdTestAndDebugTests
+{
+    [Fact]
+    public void TheAdTestButtonLeadsOnOnlyOnceAnAdHasLoaded()
+    {
+        World.Start("StartUp");
+        Assert.False(Host.Click("動画広告"));
+
+        Assert.True(World.RunUntil(() => GameObject.Find("StartUp") != null, 3f));
+        Host.Frame();
+        Assert.True(Host.Click("動画広告"));
+        Host.Frame();
+        Host.Frame();
+
+        Assert.Equal("TriggerDownLoadScene", Host.SceneName);
+    }
+
+    [Fact]
+    public void TheDebugHelpersFillTheirTablesAndSpawnTheEffect()
+    {
+        World.Start("StartUp");
+
+        DataTable test = DAOSingleton.Instance.Params.ExecuteQuery("select * from test;");
+        Assert.Equal("hogename", (string)Assert.Single(test.Rows)["name"]);
+        DataTable table = DAOSingleton.Instance.Params.ExecuteQuery("select * from params;");
+        Assert.Equal(6, (int)Assert.Single(table.Rows)["id"]);
+
+        Host.Mouse(Vector3.zero, 1, true);
+        Host.Frame();
+        Assert.Single(Host.Objects, o => o.name == "DebugEffect(Clone)");
+    }
+
+    [Fact]
+    public void SceneChangesReachTheAnalytics()
+    {
+        GoogleAnalyticsConnector.Events.Clear();
+        World.StartAtStageSelect();
+
+        Assert.Equal("ChangeScene StageSelectScene", GoogleAnalyticsConnector.Events.Last());
+    }
+}
