@@ -20,6 +20,8 @@ public static class World
     public static readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
     public static readonly string MasterRoot = Path.Combine(DataPath, "master");
     public static string MasterJson => Path.Combine(MasterRoot, "json", "game-master.json");
+    // As on a phone, four folders below the storage where captures go (DCIM).
+    public static readonly string SavePath = Path.Combine(DataPath, "sdcard", "Android", "data", "game", "files");
     private static readonly string originalMaster;
 
     static World()
@@ -28,7 +30,7 @@ public static class World
         string repo = AppContext.BaseDirectory;
         while (!Directory.Exists(Path.Combine(repo, "master"))) repo = Path.GetDirectoryName(repo);
         originalMaster = File.ReadAllText(Path.Combine(repo, "master", "json", "game-master.json"));
-        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Path.Combine(DataPath, "save"));
+        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", SavePath);
         TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();
         int port = ((IPEndPoint)probe.LocalEndpoint).Port;
@@ -48,9 +50,9 @@ public static class World
     {
         Host.Reset();
         ServeMaster(master ?? (json => json));
-        string save = Path.Combine(DataPath, "save");
-        if (Directory.Exists(save)) Directory.Delete(save, true);
-        Directory.CreateDirectory(save);
+        string device = Path.Combine(DataPath, "sdcard");
+        if (Directory.Exists(device)) Directory.Delete(device, true);
+        Directory.CreateDirectory(SavePath);
         Host.LoadScene(scene);
         Host.Frame();
     }
