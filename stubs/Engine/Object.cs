@@ -265,7 +265,7 @@ namespace UnityEngine
                     dict[CopyValue(e.Key, map, depth + 1)] = CopyValue(e.Value, map, depth + 1);
                 return dict;
             }
-            if (!type.IsValueType && type.IsSerializable && type.GetConstructor(Type.EmptyTypes) != null
+            if (!type.IsValueType && type.IsDefined(typeof(SerializableAttribute), false) && type.GetConstructor(Type.EmptyTypes) != null
                 && type.Assembly != typeof(object).Assembly)
             {
                 object copy = ShallowCopy(value);
