@@ -44,6 +44,8 @@ public class StageSelectControlelr : SingletonMonoBehaviour<StageSelectControlel
 		LoadFacilities();
 		AddUI();
 		ReleaseMoyashi();
+		// 今回登録したもやしも未閲覧として案内に含める
+		canvas_.transform.FindChild("InformationButton").GetComponent<InforButton>().DecideTraditionDesitination();
 	}
 
 	private void LoadFacilities()
@@ -82,9 +84,9 @@ public class StageSelectControlelr : SingletonMonoBehaviour<StageSelectControlel
 				button.GetComponentInChildren<Text>().text = stage.stageNum.ToString();
 			}
 		}
-		// 選択中の施設のページを表示する
-		buttons.localPosition = new Vector3(-width * SingletonMonoBehaviour<SceneManager>.Instance.SelectedFacilityID, 0, 0);
-		canvas_.transform.FindChild("InformationButton").GetComponent<InforButton>().DecideTraditionDesitination();
+		// 選択中の施設のページを表示する。ScrollSnapSelector keeps the first page at half a width
+		// left of the scroll view's centre, so every page position carries that half width.
+		buttons.localPosition = new Vector3(-width * SingletonMonoBehaviour<SceneManager>.Instance.SelectedFacilityID - width / 2, 0, 0);
 	}
 
 	/// <summary>
