@@ -44,7 +44,7 @@ public static class Commands
                 Host.Frame();
                 break;
             case "show":
-                Console.Write(Host.Show());
+                Console.WriteLine(Host.Show());
                 break;
             default:
                 Console.WriteLine("unknown command: " + line);

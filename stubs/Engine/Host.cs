@@ -68,6 +68,8 @@ namespace UnityEngine
                 if (b != null && b.enabled && b.interactable)
                 {
                     b.onClick.Invoke();
+                    // A real click is also a press of the left mouse button.
+                    Input.Tap(new Vector3(Screen.width / 2f, Screen.height / 2f, 0), 0);
                     return true;
                 }
             }
@@ -124,7 +126,7 @@ namespace UnityEngine
             sb.Append("scene: ").Append(SceneName);
             foreach (GameObject go in World.LiveObjects())
             {
-                if (go.transformField.parentField != null || !go.activeInHierarchy) continue;
+                if (go.transformField.parentField != null || !go.activeInHierarchy || (go.hideFlags & HideFlags.HideInHierarchy) != 0) continue;
                 ShowTree(go, go.name, sb);
             }
             return sb.ToString();

@@ -53,10 +53,19 @@ namespace UnityEngine
 
         internal static void SetTouches(Touch[] touches) { pendingTouches = touches ?? new Touch[0]; }
 
+        static readonly bool[] tapped = new bool[3];
+
         internal static void SetMouse(Vector3 position, int button, bool isDown)
         {
             mouse = position;
             if (button >= 0 && button < 3) pendingHeld[button] = isDown;
+        }
+
+        // A press and release within the next frame (a click).
+        internal static void Tap(Vector3 position, int button)
+        {
+            mouse = position;
+            tapped[button] = true;
         }
 
         internal static void BeginFrame()
@@ -65,7 +74,8 @@ namespace UnityEngine
             pendingTouches = new Touch[0];
             for (int i = 0; i < 3; i++)
             {
-                down[i] = pendingHeld[i] && !held[i];
+                down[i] = (pendingHeld[i] && !held[i]) || tapped[i];
+                tapped[i] = false;
                 up[i] = !pendingHeld[i] && held[i];
                 held[i] = pendingHeld[i];
             }
@@ -81,7 +91,7 @@ namespace UnityEngine
         {
             pendingTouches = new Touch[0];
             currentTouches = new Touch[0];
-            for (int i = 0; i < 3; i++) { held[i] = pendingHeld[i] = down[i] = up[i] = false; }
+            for (int i = 0; i < 3; i++) { held[i] = pendingHeld[i] = down[i] = up[i] = tapped[i] = false; }
             mouse = Vector3.zero;
         }
     }
