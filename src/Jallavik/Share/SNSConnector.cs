@@ -96,8 +96,8 @@ namespace Jallavik.Share
             }
             else
             {
-
-                Application.CaptureScreenshot(FILE_NAME);
+                // Elsewhere the full path, so the file lands where FILE_PATH (GetTexture, Post) reads it.
+                Application.CaptureScreenshot(FILE_PATH);
             }
         }
         
