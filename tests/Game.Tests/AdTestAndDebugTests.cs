@@ -37,6 +37,18 @@ public class AdTestAndDebugTests
         Assert.Single(Host.Objects, o => o.name == "DebugEffect(Clone)");
     }
 
+    [Theory]
+    [InlineData(0, false)]
+    [InlineData(1, true)]
+    public void TheTestStartButtonShowsOnlyInDebugMode2(int debugMode2, bool shown)
+    {
+        World.StartAtStageSelect(json => json.Replace("\"debug_mode_2\": 0", "\"debug_mode_2\": " + debugMode2));
+        World.Do("click Stage1");
+        Assert.True(World.RunUntil(() => GameObject.Find("StartButton") != null));
+
+        Assert.Equal(shown, GameObject.Find("TestStartButton") != null);
+    }
+
     [Fact]
     public void SceneChangesReachTheAnalytics()
     {

@@ -23,7 +23,7 @@ public class MasterLoadTests
     [Fact]
     public void FirstStartBuildsTheTablesAndReachesTheStageSelect()
     {
-        string log = Output(World.StartAtStageSelect);
+        string log = Output(() => World.StartAtStageSelect());
 
         Assert.Contains("update", log.Split('\n'));
         Assert.Equal(1f, Param("release_satege_condition"));

@@ -58,13 +58,16 @@ public class PlayTests
     }
 
     /// <summary>A player who has released stages 2 to 4, back at the stage select.</summary>
-    static void StartAllReleased()
+    static void StartAllReleased(Func<string, string> master = null)
     {
-        World.StartAtStageSelect();
+        World.StartAtStageSelect(master);
         for (int stage = 2; stage <= 4; stage++) Data.UserStages.ReleaseStage(stage);
         World.Restart();
         Assert.True(World.RunUntil(() => Host.SceneName == "StageSelectScene" && !TransitionManager.Instance.isFading));
     }
+
+    /// <summary>The master data's debug_mode_2, which shows the test start button.</summary>
+    static string TestButtons(string json) => json.Replace("\"debug_mode_2\": 0", "\"debug_mode_2\": 1");
 
     static Moyashi Sprout() => Host.Objects.Where(o => o.activeInHierarchy && o.tag == "moyashi")
         .Select(o => o.GetComponent<Moyashi>()).FirstOrDefault(m => m != null && m.GetStatus() != Moyashi.State.Move);
@@ -134,7 +137,7 @@ public class PlayTests
     [Fact]
     public void TestStartPlaysWithoutJudging()
     {
-        World.StartAtStageSelect();
+        World.StartAtStageSelect(TestButtons);
         Begin(1, test: true);
         World.Do("wait 20");
         Assert.True(Game.Life <= 0);
@@ -145,7 +148,7 @@ public class PlayTests
     [Fact]
     public void SproutsSpawnOnFreeSlotsOfTheMapByTheStageCharacters()
     {
-        StartAllReleased();
+        StartAllReleased(TestButtons);
         Begin(2, test: true);
         // Stage 2's map: tiles 0, 2, 4, 6, 8 of a 3x4 map of 5-unit tiles, facing up.
         Vector3[] slots = { new Vector3(-5, 7.5f, 0), new Vector3(5, 7.5f, 0), new Vector3(0, 2.5f, 0), new Vector3(-5, -2.5f, 0), new Vector3(5, -2.5f, 0) };

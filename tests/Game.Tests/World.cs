@@ -85,9 +85,9 @@ public static class World
     /// <summary>
     /// From the first start to the stage select, as the example command file walks.
     /// </summary>
-    public static void StartAtStageSelect()
+    public static void StartAtStageSelect(Func<string, string> master = null)
     {
-        Start();
+        Start(master: master);
         Assert.True(RunUntil(() => Host.SceneName == "StageSelectScene" && !TransitionManager.Instance.isFading), "no stage select");
     }
 
