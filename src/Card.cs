@@ -204,6 +204,7 @@ public class Card : MonoBehaviour {
 
         // 遷移先に渡すのはMoyashi.Typeの型
         SingletonMonoBehaviour<SceneManager>.Instance.SelectedMoyashi = this.moyashiType_;
+        SingletonMonoBehaviour<DataManager>.Instance.UserMoyashies.DoneBrowsedMoyashi(this.moyashiID_);
         SingletonMonoBehaviour<SceneManager>.Instance.ChangeScene("WatchScene");
     }
 

@@ -90,6 +90,7 @@ public class LabWatchTests
     {
         Enter("LabScene", 0, 3);
         Data.CanShareReward = true;
+        Assert.True(Data.UserMoyashies.HasUnbrowsedMoyashi());
         World.Do("click WatchButton", "wait 1");
         Assert.Equal("WatchScene", Host.SceneName);
         Assert.NotNull(GameObject.Find("itsutsugo_moyashiObj(Clone)"));
@@ -105,6 +106,7 @@ public class LabWatchTests
 
         World.Do("click BackButton", "wait 1");
         Assert.Equal("StageSelectScene", Host.SceneName);
+        Assert.Null(GameObject.Find("InformationButton"));
     }
 
     [Fact]
