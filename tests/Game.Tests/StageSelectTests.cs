@@ -83,7 +83,10 @@ public class StageSelectTests
         Assert.NotNull(GameObject.Find("ReleaseMoyashiParent(Clone)/ReleaseMoyashi(Clone)"));
         Assert.True(Ui("InformationButton").activeSelf);
 
-        World.Do("wait 4", "click OKButton");
+        Assert.Null(GameObject.Find("OKButton(Clone)"));
+        World.Do("wait 4");
+        Assert.NotNull(GameObject.Find("MoyashiReleasePopup(Clone)/SharePostButton(Clone)"));
+        World.Do("click OKButton(Clone)");
         Assert.Null(GameObject.Find("MoyashiReleasePopup(Clone)"));
         Assert.Null(GameObject.Find("ReleaseMoyashiParent(Clone)"));
         Assert.Null(GameObject.Find("ReleaseMoyashiPopupCanvas(Clone)"));
@@ -91,7 +94,7 @@ public class StageSelectTests
 
         Data.UserStages.UpdateStageScore(2, 2);
         Reopen();
-        World.Do("click WatchButton");
+        World.Do("wait 4", "click WatchButton(Clone)");
         Assert.True(World.RunUntil(() => Host.SceneName == "WatchScene", 2f));
         Assert.Equal(Moyashi.Type.Regent, SceneManager.Instance.SelectedMoyashi);
     }
