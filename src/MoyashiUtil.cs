@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 public static class MoyashiUtil
@@ -7,46 +8,38 @@ public static class MoyashiUtil
 
     private const string COMMON_POPUP_PREFAB = "Prefabs/UI/CommonPopup";
 
-    // マスタデータのnameからもやしの種類へ
+    // もやしの種類とマスタデータのname
+    private static readonly Dictionary<Moyashi.Type, string> NAMES = new Dictionary<Moyashi.Type, string>
+    {
+        { Moyashi.Type.Normal, "moyashi" },
+        { Moyashi.Type.Regent, "regent_moyashi" },
+        { Moyashi.Type.Itsutsugo, "itsutsugo_moyashi" },
+        { Moyashi.Type.Neko, "neko_moyashi" },
+        { Moyashi.Type.Slime, "slime_moyashi" },
+        { Moyashi.Type.Moyai, "moyai" },
+        { Moyashi.Type.Cucumber, "cucumber" },
+        { Moyashi.Type.Gariben, "gariben_moyashi" },
+        { Moyashi.Type.Kinoko, "kinoko_moyashi" },
+        { Moyashi.Type.Yopparai, "yopparai_moyashi" },
+        { Moyashi.Type.Oshirase, "oshirase_moyashi" },
+        { Moyashi.Type.Yase, "yase_moyashi" },
+    };
+
+    // マスタデータのnameからもやしの種類へ（知らない名前はNormal）
     public static Moyashi.Type GetMoyashiTypeFromName(string name)
     {
-        switch (name)
+        foreach (KeyValuePair<Moyashi.Type, string> pair in NAMES)
         {
-            case "moyashi": return Moyashi.Type.Normal;
-            case "regent_moyashi": return Moyashi.Type.Regent;
-            case "itsutsugo_moyashi": return Moyashi.Type.Itsutsugo;
-            case "neko_moyashi": return Moyashi.Type.Neko;
-            case "slime_moyashi": return Moyashi.Type.Slime;
-            case "moyai": return Moyashi.Type.Moyai;
-            case "cucumber": return Moyashi.Type.Cucumber;
-            case "gariben_moyashi": return Moyashi.Type.Gariben;
-            case "kinoko_moyashi": return Moyashi.Type.Kinoko;
-            case "yopparai_moyashi": return Moyashi.Type.Yopparai;
-            case "oshirase_moyashi": return Moyashi.Type.Oshirase;
-            case "yase_moyashi": return Moyashi.Type.Yase;
-            default: return Moyashi.Type.Normal;
+            if (pair.Value == name) return pair.Key;
         }
+        return Moyashi.Type.Normal;
     }
 
     // もやしの種類からマスタデータのnameへ
     public static string GetNameFromMoyashiType(Moyashi.Type type)
     {
-        switch (type)
-        {
-            case Moyashi.Type.Normal: return "moyashi";
-            case Moyashi.Type.Regent: return "regent_moyashi";
-            case Moyashi.Type.Itsutsugo: return "itsutsugo_moyashi";
-            case Moyashi.Type.Neko: return "neko_moyashi";
-            case Moyashi.Type.Slime: return "slime_moyashi";
-            case Moyashi.Type.Moyai: return "moyai";
-            case Moyashi.Type.Cucumber: return "cucumber";
-            case Moyashi.Type.Gariben: return "gariben_moyashi";
-            case Moyashi.Type.Kinoko: return "kinoko_moyashi";
-            case Moyashi.Type.Yopparai: return "yopparai_moyashi";
-            case Moyashi.Type.Oshirase: return "oshirase_moyashi";
-            case Moyashi.Type.Yase: return "yase_moyashi";
-            default: return null;
-        }
+        string name;
+        return NAMES.TryGetValue(type, out name) ? name : null;
     }
 
     // 画像ファイル名（フォルダは呼び出し側）
