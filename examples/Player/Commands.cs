@@ -59,15 +59,23 @@ public static class Commands
     }
 
     /// <summary>
+    /// The n-th sprout on the field (from 1) that is not already leaving it, or null.
+    /// </summary>
+    public static Moyashi Sprout(int n)
+    {
+        return Host.Objects.Where(o => o.activeInHierarchy && o.tag == "moyashi")
+            .Select(o => o.GetComponent<Moyashi>())
+            .Where(m => m != null && m.GetStatus() != Moyashi.State.Move)
+            .Skip(n - 1).FirstOrDefault();
+    }
+
+    /// <summary>
     /// A finger on the n-th sprout on the field (from 1), moved from its base towards its head
     /// (pull) or from its head towards its base (push), as touches over a few frames.
     /// </summary>
     public static bool Swipe(int n, bool pull)
     {
-        Moyashi moyashi = Host.Objects.Where(o => o.activeInHierarchy && o.tag == "moyashi")
-            .Select(o => o.GetComponent<Moyashi>())
-            .Where(m => m != null && m.GetStatus() != Moyashi.State.Move)
-            .Skip(n - 1).FirstOrDefault();
+        Moyashi moyashi = Sprout(n);
         if (moyashi == null) return false;
         Vector3 foot = moyashi.transform.position;
         Vector3 head = moyashi.GetMoyashiHead();

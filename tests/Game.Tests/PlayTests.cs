@@ -69,8 +69,7 @@ public class PlayTests
     /// <summary>The master data's debug_mode_2, which shows the test start button.</summary>
     static string TestButtons(string json) => json.Replace("\"debug_mode_2\": 0", "\"debug_mode_2\": 1");
 
-    static Moyashi Sprout() => Host.Objects.Where(o => o.activeInHierarchy && o.tag == "moyashi")
-        .Select(o => o.GetComponent<Moyashi>()).FirstOrDefault(m => m != null && m.GetStatus() != Moyashi.State.Move);
+    static Moyashi Sprout() => Commands.Sprout(1);
 
     static bool IsPull(Moyashi m) => Game.MoyashiRule[m.GetType()].direction_ == GameSystemManager.SwipeDirection.Pull;
 
