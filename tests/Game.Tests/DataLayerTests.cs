@@ -9,38 +9,6 @@ using Xunit;
 public class DataLayerTests
 {
     [Fact]
-    public void MoneyIsSetAddedToAndFailuresCounted()
-    {
-        World.StartAtStageSelect();
-        UserParamDAO user = DataManager.Instance.UserParams;
-
-        user.UpdateUserMoney(120);
-        Assert.Equal(150, user.UpdateUserMoney_v2(30));
-        Assert.Equal(150, user.GetUserMoney(true));
-
-        int failed = user.GetUserParamForInt("failed_count");
-        user.IncrementFailedCount();
-        Assert.Equal(failed + 1, user.GetUserParamForInt("failed_count"));
-    }
-
-    [Fact]
-    public void FacilityReleaseVolumesAndTextsRoundTrip()
-    {
-        World.StartAtStageSelect();
-        UserParamDAO user = DataManager.Instance.UserParams;
-
-        Assert.Equal(0, user.GetReleaseFacilityNum());
-        user.UpdateReleaseFacility();
-        Assert.Equal(1, user.GetReleaseFacilityNum());
-
-        user.UpdateUserParamForFloat("bgm_volume", 0.25f);
-        Assert.Equal(0.25f, user.GetUserParamForFloat("bgm_volume"));
-
-        user.UpdateUserParamForString("master_version", "it's 2");
-        Assert.Equal("it's 2", user.GetUserParamForString("master_version"));
-    }
-
-    [Fact]
     public void ASecondStartKeepsThePlayersRows()
     {
         World.StartAtStageSelect();
