@@ -121,9 +121,7 @@ public class TransitionManager : SingletonMonoBehaviour<TransitionManager>
 
 
 		// 失敗時カウントアップ（広告を表示させるため）
-		if (failedFlag) {
-			SingletonMonoBehaviour<DataManager>.Instance.UserParams.IncrementFailedCount();
-		}
+		SingletonMonoBehaviour<DataManager>.Instance.UserParams.IncrementFailedCount();
 
 		// 次ステージの解放
 		int releaseNum = (int)SingletonMonoBehaviour<DataManager>.Instance.Params.GetParam ("release_satege_condition");

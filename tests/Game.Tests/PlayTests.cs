@@ -241,7 +241,7 @@ public class PlayTests
         Assert.True(World.RunUntil(() => Host.SceneName == "StageSelectScene" && !TransitionManager.Instance.isFading));
         Assert.Equal(stars, Data.UserStages.GetScore(1));
         Assert.Equal(money + 100 + 20 * stars, Data.UserParams.GetUserMoney(true));
-        Assert.Equal(0, FailedCount);
+        Assert.Equal(1, FailedCount);
         Assert.Equal(1, Data.UserStages.CountDataBySentence("id=2"));
         Assert.Equal(0, Data.UserStages.CountDataBySentence("id=3"));
     }
@@ -263,7 +263,7 @@ public class PlayTests
         Assert.True(World.RunUntil(() => Host.SceneName == "GamePlayScene" && GameObject.Find("StartButton") != null));
         Assert.Equal(stars, Data.UserStages.GetScore(1));
         Assert.Equal(money, Data.UserParams.GetUserMoney(true));
-        Assert.Equal(1, FailedCount);
+        Assert.Equal(2, FailedCount);
     }
 
     [Fact]
@@ -279,20 +279,26 @@ public class PlayTests
     }
 
     [Fact]
-    public void FailuresAreCountedAndAnInterstitialShowsEveryIntervalFailures()
+    public void EveryResultLeftByReturnOrRetryIsCountedAndAnInterstitialShowsEveryIntervalResults()
     {
         StartWithParam("interstitial_ad_interval", 2);
         int shown = AmoAdConnector.InterstitialCount;
         var seen = new System.Collections.Generic.List<int>();
+        bool[] wins = { true, false, true };
         for (int play = 0; play < 3; play++)
         {
             if (play == 0) Begin(1);
             else Retry();
-            PlayToEnd(win: false);
+            PlayToEnd(wins[play]);
             World.Do("wait 2");
             seen.Add(AmoAdConnector.InterstitialCount - shown);
         }
-        // Failure counts 0, 1, 2 at the starts: shown at 0 and 2.
+        // Result counts 0, 1, 2 at the starts, win or loss: shown at the 1st and 3rd result.
         Assert.Equal(new[] { 1, 1, 2 }, seen);
+        Retry();
+        Assert.Equal(3, FailedCount);
+        World.Do("click PauseButton", "click ReturnButton");
+        Assert.True(World.RunUntil(() => Host.SceneName == "StageSelectScene"));
+        Assert.Equal(3, FailedCount);
     }
 }
