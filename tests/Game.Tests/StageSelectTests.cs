@@ -66,7 +66,12 @@ public class StageSelectTests
         World.Do("wait 1");
         pages = Ui("ScrollView/StageSelectButtons").transform;
         Assert.Equal(first - 960f, pages.localPosition.x, 1f);
-        World.Do("click PrevButton", "wait 1");
+        Image top = Ui("Background/TempBackground").GetComponent<Image>();
+        Assert.Equal(("bg_2", 1f), (top.sprite.name, top.color.a));
+        World.Do("click PrevButton");
+        Assert.True(top.color.a < 1f);
+        World.Do("wait 1");
+        Assert.Equal(("bg_1", 1f), (top.sprite.name, top.color.a));
         Assert.Equal(0, SceneManager.Instance.SelectedFacilityID);
         Assert.Equal(first, pages.localPosition.x, 1f);
         Assert.False(Usable("PrevButton"));
