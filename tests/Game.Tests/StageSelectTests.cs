@@ -160,11 +160,20 @@ public class StageSelectTests
         Assert.Contains("+" + incentive, GameObject.Find("CommonPopup(Clone)/CommonPopup/PopupBackground/Text").GetComponent<Text>().text.Replace('＋', '+'));
         Assert.True(Ui("InformationButton").activeSelf);
         Assert.NotEqual("0", Data.UserParams.GetUserParamForString("play_movie_time"));
-        Assert.Equal(Controller.videoAdInterval_ + "s", Ui("MovieButton/Text").GetComponent<Text>().text);
+        // The cooldown counts real seconds: a second may have passed since the reward.
+        Assert.InRange(long.Parse(Ui("MovieButton/Text").GetComponent<Text>().text.TrimEnd('s')), Controller.videoAdInterval_ - 1, Controller.videoAdInterval_);
         Assert.False(Usable("MovieButton"));
 
         World.Do("click CloseButton");
         Assert.Null(GameObject.Find("CommonPopup(Clone)"));
+
+        // The ad paused the app and its end resumed it: the sound is back and a new ad loads.
+        Assert.False(SoundManager.Instance.volume.Mute);
+        Assert.True(World.RunUntil(() => VideoAdManager.Instance.movieReady_, 7f));
+        VideoAdManager.Instance.playMovieTime_ -= Controller.videoAdInterval_;
+        Assert.True(World.RunUntil(() => Usable("MovieButton"), 2f));
+        World.Do("click MovieButton", "wait 2");
+        Assert.Equal(2 * incentive, Data.UserMoney);
     }
 
     [Fact]

@@ -1,6 +1,8 @@
 // Stands in for AdstirVideoReward, the video-reward ad plug-in (ADstir): Init, Load, Show and the
 // static call-back fields. No ad network here: a load succeeds a moment later (never inside Load),
-// and Show "plays" the ad to its end, then calls OnComplete and OnClose. Each call is logged.
+// and Show pauses the app (OnApplicationPause(true)), "plays" the ad to its end, then calls
+// OnComplete and OnClose and resumes the app (OnApplicationPause(false)), as a full-screen ad does.
+// Each call is logged.
 using UnityEngine;
 
 public static class AdstirVideoReward
@@ -57,13 +59,15 @@ public static class AdstirVideoReward
             Debug.Log("AdstirVideoReward: Show spot " + spot + ": no ad loaded, nothing shown");
             return;
         }
-        Debug.Log("AdstirVideoReward: Show spot " + spot + ": the video ad plays");
+        Debug.Log("AdstirVideoReward: Show spot " + spot + ": the video ad plays full screen, the app is paused");
+        Host.Pause(true);
         PluginScheduler.After(PlaySeconds, "adstir-show-" + spot, () =>
         {
             Debug.Log("AdstirVideoReward: spot " + spot + " played to the end");
             if (OnComplete != null) OnComplete(spot);
-            Debug.Log("AdstirVideoReward: spot " + spot + " closed");
+            Debug.Log("AdstirVideoReward: spot " + spot + " closed, the app resumes");
             if (OnClose != null) OnClose(spot);
+            Host.Pause(false);
         });
     }
 }
