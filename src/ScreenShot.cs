@@ -9,8 +9,6 @@ public class ScreenShot : MonoBehaviour {
 	void Update () {
 		// Any left click or touch captures the screen: saved to the album, and kept for sharing.
 		if( Input.GetMouseButtonDown(0) ){
-			// The panel blocks input until the save call-back hides it again.
-			SingletonMonoBehaviour<SceneManager>.Instance.ActivePanel.SetActive(true);
 			CaptureScreenAndroid.CaptureScreen(this);
 			Jallavik.Share.SNSConnector.TakeScreenShot();
 			Debug.Log("screenShot!!!!!!!");

@@ -57,8 +57,8 @@ namespace UnityEngine
 
         /// <summary>
         /// Clicks the first active, interactable Button on an object of that name (or path suffix "a/b"):
-        /// its onClick runs now. Else, if a GUI.Button with that label was drawn in the last frame, it
-        /// returns true at its next OnGUI. False if neither.
+        /// a frame with the left mouse button pressed, then its onClick. Else, if a GUI.Button with that
+        /// label was drawn in the last frame, it returns true at its next OnGUI. False if neither.
         /// </summary>
         public static bool Click(string name)
         {
@@ -67,9 +67,10 @@ namespace UnityEngine
                 Button b = go.GetComponent<Button>();
                 if (b != null && b.enabled && b.interactable)
                 {
-                    b.onClick.Invoke();
-                    // A real click is also a press of the left mouse button.
+                    // A real click: the left mouse button is pressed for a frame, then the release runs onClick.
                     Input.Tap(new Vector3(Screen.width / 2f, Screen.height / 2f, 0), 0);
+                    Frame();
+                    b.onClick.Invoke();
                     return true;
                 }
             }

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -21,37 +22,37 @@ public class ShareTests
     }
 
     /// <summary>
-    /// A click with the mouse on the camera button: the press reaches Input, the button its onClick.
+    /// The captures taken for sharing (TakeScreenShot names each after the time).
     /// </summary>
-    private static void ClickCamera()
+    private static string[] Captures()
     {
-        Host.Mouse(Vector3.zero, 0, true);
-        World.Do("click CameraButton");
-        Host.Mouse(Vector3.zero, 0, false);
-        Host.Frame();
+        string dcim = Path.Combine(World.DataPath, "sdcard", "DCIM");
+        return Directory.Exists(dcim) ? Directory.GetFiles(dcim, "screenshot*.png").Where(f => !f.EndsWith("screenshot.png")).ToArray() : new string[0];
     }
 
     [Fact]
-    public void AClick_CapturesTheScreen_AndTheSaveCallBackSaysSo()
+    public void OnePressInTheShareMenuTakesOneCapture_AndTheSaveCallBackSaysSo_PressesElsewhereNone()
     {
         Watch();
-        CaptureScreenAndroid.LastCapturePath = null;
-        Host.Mouse(Vector3.zero, 0, true);
-        Host.Frame();
-        Assert.True(File.Exists(CaptureScreenAndroid.LastCapturePath));
-        Assert.True(SceneManager.Instance.ActivePanel.activeSelf);
+        World.Do("click CameraButton");
+        Assert.Empty(Captures());
 
+        World.Do("click TwitterButton");
+        Assert.Single(Captures());
         Assert.True(World.RunUntil(() => GameObject.Find("CommonPopup(Clone)") != null, 1f));
         Assert.Equal(Data.Text["save_complete_text"],
             GameObject.Find("CommonPopup(Clone)").transform.FindChild("CommonPopup/PopupBackground/Text").GetComponent<Text>().text);
         Assert.False(SceneManager.Instance.ActivePanel.activeSelf);
+
+        World.Do("click CloseButton", "click ClosePostButton", "click BackButton", "wait 1");
+        Assert.Single(Captures());
     }
 
     [Fact]
     public void Share_PostsTheTypedTextWithTheCaptureToTwitter_OrClosesWithoutPosting()
     {
         Watch();
-        ClickCamera();
+        World.Do("click CameraButton");
         Assert.True(Canvas("ModalPanel").activeSelf);
 
         World.Do("click TwitterButton");
@@ -65,7 +66,7 @@ public class ShareTests
         World.Do("type PostInputField もやし", "wait 1", "click PostButton(Clone)");
         Assert.Equal("Twitter", SNSNativeBridge.LastPost.Service);
         Assert.Equal("もやし", SNSNativeBridge.LastPost.Text);
-        Assert.True(SNSNativeBridge.LastPost.ImageExists);
+        Assert.Equal(Captures().Single(), Path.GetFullPath(SNSNativeBridge.LastPost.ImagePath));
         Assert.Null(GameObject.Find("PostPopup(Clone)"));
 
         SNSNativeBridge.LastPost = null;

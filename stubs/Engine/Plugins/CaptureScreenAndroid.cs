@@ -1,7 +1,7 @@
 // Stands in for CaptureScreenAndroid, the native screen-capture plug-in: CaptureScreen writes the
 // capture (a blank PNG, as there is no renderer) where SNSConnector reads it, DCIM/screenshot.png
-// four folders above Application.persistentDataPath, then calls back CompletedSaveListener(path)
-// by message on the object named "SNSConnector" a moment later, as the native side would.
+// four folders above Application.persistentDataPath, then calls back SaveCaptureScreen by message
+// on the object named "SNSConnector" a moment later, as the native side would once it has saved.
 using System;
 using System.IO;
 using UnityEngine;
@@ -10,7 +10,7 @@ public static class CaptureScreenAndroid
 {
     const string FileName = "screenshot.png";
     const string CallbackObject = "SNSConnector";
-    const string CallbackMethod = "CompletedSaveListener";
+    const string CallbackMethod = "SaveCaptureScreen";
 
     /// <summary>The full path of the last capture written, or null.</summary>
     public static string LastCapturePath;
@@ -45,7 +45,7 @@ public static class CaptureScreenAndroid
                 Debug.Log("CaptureScreenAndroid: no object named " + CallbackObject + " to call back");
                 return;
             }
-            target.SendMessage(CallbackMethod, path);
+            target.SendMessage(CallbackMethod);
         });
     }
 }
