@@ -4,7 +4,8 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// The Player's typed commands: wait, click, slide, type, swipe, pause, resume, show.
+/// The Player's typed commands: wait, click, rightclick, slide, type, swipe, drag, pinch, pause,
+/// resume, show.
 /// </summary>
 public static class Commands
 {
@@ -23,6 +24,12 @@ public static class Commands
             case "click":
                 Report(Host.Click(arg), "no button " + arg);
                 break;
+            case "rightclick":
+                Host.Mouse(Center, 1, true);
+                Host.Frame();
+                Host.Mouse(Center, 1, false);
+                Host.Frame();
+                break;
             case "slide":
                 int s = arg.LastIndexOf(' ');
                 Report(Host.Slide(arg.Substring(0, s), float.Parse(arg.Substring(s + 1), CultureInfo.InvariantCulture)), "no slider " + arg);
@@ -35,6 +42,14 @@ public static class Commands
                 string[] nDir = arg.Split(' ');
                 Report(Swipe(int.Parse(nDir[0]), nDir[1] == "pull"), "no sprout " + nDir[0]);
                 break;
+            case "drag":
+                float[] p = Numbers(arg);
+                Touches(t => Vector2.Lerp(new Vector2(p[0], p[1]), new Vector2(p[2], p[3]), t));
+                break;
+            case "pinch":
+                float[] d = Numbers(arg);
+                Touches(t => Center - new Vector3(Mathf.Lerp(d[0], d[1], t) / 2, 0, 0), t => Center + new Vector3(Mathf.Lerp(d[0], d[1], t) / 2, 0, 0));
+                break;
             case "pause":
                 Host.Pause(true);
                 Host.Frame();
@@ -44,11 +59,49 @@ public static class Commands
                 Host.Frame();
                 break;
             case "show":
-                Console.WriteLine(Host.Show());
+                Console.WriteLine(arg == "" ? Host.Show() : Show(arg));
                 break;
             default:
                 Console.WriteLine("unknown command: " + line);
                 break;
+        }
+    }
+
+    private static Vector3 Center => new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
+
+    private static float[] Numbers(string arg) => arg.Split(' ').Select(n => float.Parse(n, CultureInfo.InvariantCulture)).ToArray();
+
+    /// <summary>
+    /// An object's local position, rotation and scale, and its Animator's bool parameters.
+    /// </summary>
+    private static string Show(string name)
+    {
+        GameObject go = GameObject.Find(name);
+        if (go == null) return "no object " + name;
+        Transform t = go.transform;
+        string line = name + " position " + t.localPosition + " rotation " + t.localEulerAngles + " scale " + t.localScale;
+        Animator animator = go.GetComponent<Animator>();
+        if (animator == null) return line;
+        return line + string.Concat(animator.parameters.Where(a => a.type == AnimatorControllerParameterType.Bool).Select(a => " " + a.name + "=" + animator.GetBool(a.name)));
+    }
+
+    /// <summary>
+    /// Fingers moved along their paths (from 0 to 1) as touches over a few frames: began, moved,
+    /// ended, each with its move since the frame before.
+    /// </summary>
+    private static void Touches(params Func<float, Vector2>[] fingers)
+    {
+        for (int i = 0; i <= SWIPE_FRAMES; i++)
+        {
+            Touch[] touches = new Touch[fingers.Length];
+            for (int f = 0; f < fingers.Length; f++)
+            {
+                Vector2 at = fingers[f]((float)i / SWIPE_FRAMES);
+                Vector2 delta = i == 0 ? Vector2.zero : at - fingers[f]((float)(i - 1) / SWIPE_FRAMES);
+                touches[f] = new Touch(at, i == 0 ? TouchPhase.Began : i == SWIPE_FRAMES ? TouchPhase.Ended : TouchPhase.Moved, f, delta);
+            }
+            Host.Touch(touches);
+            Host.Frame();
         }
     }
 
@@ -81,15 +134,7 @@ public static class Commands
         Vector3 head = moyashi.GetMoyashiHead();
         Vector3 from = pull ? Vector3.Lerp(foot, head, 0.2f) : Vector3.Lerp(foot, head, 0.8f);
         Vector3 to = pull ? Vector3.Lerp(foot, head, 0.8f) : Vector3.Lerp(foot, head, 0.2f);
-        for (int i = 0; i <= SWIPE_FRAMES; i++)
-        {
-            Touch touch = new Touch();
-            touch.fingerId = 0;
-            touch.position = Camera.main.WorldToScreenPoint(Vector3.Lerp(from, to, (float)i / SWIPE_FRAMES));
-            touch.phase = i == 0 ? TouchPhase.Began : i == SWIPE_FRAMES ? TouchPhase.Ended : TouchPhase.Moved;
-            Host.Touch(touch);
-            Host.Frame();
-        }
+        Touches(t => Camera.main.WorldToScreenPoint(Vector3.Lerp(from, to, t)));
         return true;
     }
 }

@@ -283,22 +283,42 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        Dictionary<string, object> parameters = new Dictionary<string, object>();
+        Dictionary<string, object> values = new Dictionary<string, object>();
 
         public float speed { get; set; } = 1f;
         public string lastPlayed { get; private set; }
 
-        public void SetBool(string name, bool value) { parameters[name] = value; }
-        public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && v is bool b && b; }
-        public void SetFloat(string name, float value) { parameters[name] = value; }
-        public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) && v is float f ? f : 0f; }
-        public void SetInteger(string name, int value) { parameters[name] = value; }
-        public int GetInteger(string name) { return parameters.TryGetValue(name, out object v) && v is int i ? i : 0; }
-        public void SetTrigger(string name) { parameters[name] = true; }
-        public void ResetTrigger(string name) { parameters[name] = false; }
+        public void SetBool(string name, bool value) { values[name] = value; }
+        public bool GetBool(string name) { return values.TryGetValue(name, out object v) && v is bool b && b; }
+        public void SetFloat(string name, float value) { values[name] = value; }
+        public float GetFloat(string name) { return values.TryGetValue(name, out object v) && v is float f ? f : 0f; }
+        public void SetInteger(string name, int value) { values[name] = value; }
+        public int GetInteger(string name) { return values.TryGetValue(name, out object v) && v is int i ? i : 0; }
+        public void SetTrigger(string name) { values[name] = true; }
+        public void ResetTrigger(string name) { values[name] = false; }
         public void Play(string stateName) { lastPlayed = stateName; }
         public void Play(string stateName, int layer) { lastPlayed = stateName; }
         public void Play(string stateName, int layer, float normalizedTime) { lastPlayed = stateName; }
+
+        /// <summary>The parameters set so far (no controller declares them here).</summary>
+        public AnimatorControllerParameter[] parameters
+        {
+            get
+            {
+                var list = new List<AnimatorControllerParameter>();
+                foreach (var p in values)
+                    list.Add(new AnimatorControllerParameter { name = p.Key, type = p.Value is bool ? AnimatorControllerParameterType.Bool : p.Value is float ? AnimatorControllerParameterType.Float : AnimatorControllerParameterType.Int });
+                return list.ToArray();
+            }
+        }
+    }
+
+    public enum AnimatorControllerParameterType { Float = 1, Int = 3, Bool = 4, Trigger = 9 }
+
+    public class AnimatorControllerParameter
+    {
+        public string name { get; set; }
+        public AnimatorControllerParameterType type { get; set; }
     }
 
     // ---- audio ----

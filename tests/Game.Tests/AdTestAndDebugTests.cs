@@ -32,9 +32,19 @@ public class AdTestAndDebugTests
         DataTable table = DAOSingleton.Instance.Params.ExecuteQuery("select * from params;");
         Assert.Equal(6, (int)Assert.Single(table.Rows)["id"]);
 
-        Host.Mouse(Vector3.zero, 1, true);
-        Host.Frame();
+        World.Do("rightclick");
         Assert.Single(Host.Objects, o => o.name == "DebugEffect(Clone)");
+    }
+
+    [Theory]
+    [InlineData("SelectStage1", "TiledMap")]
+    [InlineData("SelectLibrary", "Library")]
+    public void TheSceneButtonsFadeToTheirScenes(string button, string scene)
+    {
+        World.Start("StartUp");
+        World.Do("click " + button);
+        Assert.True(TransitionManager.Instance.isFading);
+        Assert.True(World.RunUntil(() => Host.SceneName == scene));
     }
 
     [Theory]

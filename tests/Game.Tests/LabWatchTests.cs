@@ -115,8 +115,8 @@ public class LabWatchTests
         // Level 1: touches do nothing; the move icon and both gesture buttons are locked.
         Enter("WatchScene", 0, 2);
         Transform model = GameObject.Find("regent_moyashiObj(Clone)").transform;
-        Swipe(new Vector2(50, 0));
-        Assert.Equal(Quaternion.identity, model.rotation);
+        World.Do("drag 300 800 600 800", "pinch 100 400");
+        Assert.Equal((Quaternion.identity, -3.5f), (model.rotation, model.position.z));
         Assert.NotNull(Canvas("MoveIcon").transform.FindChild("LockIcon(Clone)"));
         Assert.False(Canvas("BowButton").GetComponent<Button>().interactable);
         Assert.False(Canvas("HighButton").GetComponent<Button>().interactable);
@@ -126,15 +126,12 @@ public class LabWatchTests
         SceneManager.Instance.ChangeScene("WatchScene");
         World.Do("wait 1");
         model = GameObject.Find("regent_moyashiObj(Clone)").transform;
-        Swipe(new Vector2(50, 0));
+        World.Do("drag 300 800 600 800");
         Assert.NotEqual(Quaternion.identity, model.rotation);
-        Swipe(new Vector2(0, 50));
-        Assert.Equal(0.1f, model.localPosition.y, 3);
-        Host.Touch(new Touch(new Vector2(100, 100), TouchPhase.Began, 0), new Touch(new Vector2(200, 100), TouchPhase.Began, 1));
-        Host.Frame();
-        Host.Touch(new Touch(new Vector2(50, 100), TouchPhase.Moved, 0), new Touch(new Vector2(250, 100), TouchPhase.Moved, 1));
-        Host.Frame();
-        Assert.Equal(-3.55f, model.position.z, 3);
+        World.Do("drag 480 600 480 900");
+        Assert.Equal(0.5f, model.localPosition.y, 3);
+        World.Do("pinch 100 400");
+        Assert.Equal(-3.75f, model.position.z, 3);
         Assert.False(Canvas("BowButton").GetComponent<Button>().interactable);
 
         // Level 3: the bow and high buttons play their gestures for a moment.
@@ -147,15 +144,5 @@ public class LabWatchTests
         Assert.True(animator.GetBool("isHigh_"));
         World.Do("wait 1");
         Assert.False(animator.GetBool("isHigh_"));
-    }
-
-    private static void Swipe(Vector2 delta)
-    {
-        Host.Touch(new Touch(Vector2.zero, TouchPhase.Began, 0, Vector2.zero));
-        Host.Frame();
-        Host.Touch(new Touch(delta, TouchPhase.Moved, 0, delta));
-        Host.Frame();
-        Host.Touch(new Touch(delta, TouchPhase.Ended, 0, delta));
-        Host.Frame();
     }
 }
