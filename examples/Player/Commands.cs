@@ -48,7 +48,8 @@ public static class Commands
                 break;
             case "pinch":
                 float[] d = Numbers(arg);
-                Touches(t => Center - new Vector3(Mathf.Lerp(d[0], d[1], t) / 2, 0, 0), t => Center + new Vector3(Mathf.Lerp(d[0], d[1], t) / 2, 0, 0));
+                Func<float, Vector3> half = t => new Vector3(Mathf.Lerp(d[0], d[1], t) / 2, 0, 0);
+                Touches(t => Center - half(t), t => Center + half(t));
                 break;
             case "pause":
                 Host.Pause(true);

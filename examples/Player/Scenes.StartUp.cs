@@ -12,7 +12,7 @@ public static partial class Scenes
         yield return Place<StartUp>("StartUp");
         yield return Place<DAOSingleton>("DAOSingleton");
         yield return Place<DebugScript>("DebugScript", d => d.effect_ = Resources.Load<GameObject>("Prefabs/Debug/DebugEffect"));
-        yield return Place<SceneManager>("SceneManager", m => m.ActivePanel_ = Resources.Load<GameObject>("Prefabs/UI/ActivePanel"));
+        yield return SceneManagerObject();
         yield return Place<TransitionManager>("TransitionManager");
         yield return Place<SelectScene>("SelectScene", s =>
         {

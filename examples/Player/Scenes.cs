@@ -52,6 +52,14 @@ public static partial class Scenes
     }
 
     /// <summary>
+    /// The scene manager with the active panel it makes in Awake.
+    /// </summary>
+    private static GameObject SceneManagerObject()
+    {
+        return Place<SceneManager>("SceneManager", m => m.ActivePanel_ = Resources.Load<GameObject>("Prefabs/UI/ActivePanel"));
+    }
+
+    /// <summary>
     /// A root object made from a view (a prefab placed in the scene).
     /// </summary>
     private static GameObject View(string path)
@@ -62,7 +70,7 @@ public static partial class Scenes
     private static IEnumerable<GameObject> Title()
     {
         yield return Place<DataManager>("DataManager");
-        yield return Place<SceneManager>("SceneManager", m => m.ActivePanel_ = Resources.Load<GameObject>("Prefabs/UI/ActivePanel"));
+        yield return SceneManagerObject();
         yield return Place<SoundManager>("SoundManager", m =>
         {
             m.BGM = new[] { Resources.Load<AudioClip>("Sounds/MainBGM") };
