@@ -212,9 +212,8 @@ public class GameSystemManager : SingletonMonoBehaviour<GameSystemManager> {
 	}
 
 	/// <summary>
-	/// A win needs the goal reached with at least one life left, and is guarded so it starts only
-	/// once. The loss branch has no such guard, so each further miss at zero lives starts another
-	/// result coroutine.
+	/// A win needs the goal reached with at least one life left. Both branches are guarded so the
+	/// result starts only once.
 	/// </summary>
 	public void GameJudge(){
 		if (TestMode) {
@@ -229,7 +228,7 @@ public class GameSystemManager : SingletonMonoBehaviour<GameSystemManager> {
 				}
 			}
 		}
-		if (Life <= 0) {
+		if (Life <= 0 && Status != GameStatus.End) {
 			Status = GameStatus.End;
 			success = Success.NO;
 			StartCoroutine("StartResult",false);

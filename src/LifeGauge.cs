@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Draws one icon per life and animates removal of the icon at the index equal to the new life
-/// count.
+/// Draws one icon per life and animates removal of each icon from the index equal to the new life
+/// count up.
 /// </summary>
 public class LifeGauge : MonoBehaviour {
 
@@ -25,9 +25,9 @@ public class LifeGauge : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		int life = SingletonMonoBehaviour<GameSystemManager>.Instance.Life;
-		// Only a drop is handled; a rise in Life adds no icons.
-		if (life < lastLife_) {
-			lastLife_ = life;
+		// Only a drop is handled, one icon for each life lost; a rise in Life adds no icons.
+		while (life < lastLife_) {
+			lastLife_--;
 			DegreeLife();
 		}
 	}

@@ -129,11 +129,12 @@ public class Moyashi : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Unlike DeadAnimation, this leaves status_ as it is and never touches Life. Any life penalty
-	/// for a wrong swipe must come from elsewhere.
+	/// Unlike DeadAnimation, this never touches Life: the life for a wrong swipe is taken by
+	/// ChangeScore. Setting Move keeps the timeout from killing the sprout a second time.
 	/// </summary>
 	void MissAnimation(){
 		miss_ = true;
+		status_ = State.Move;
 		GetComponent<Animator>().SetBool("missFlag_",miss_);
 		GetComponent<Animator>().speed = 1.3f;
 		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE (SoundType.MoyashiDie);

@@ -189,6 +189,18 @@ public class PlayTests
         }
         Assert.Equal((1, 2), (Game.Score, Game.Life));
         Assert.NotEqual(Moyashi.State.Move, sprout.GetStatus());
+
+        // Two fingers push two sprouts in the same frames: both lives go, and both their icons.
+        Assert.True(World.RunUntil(() => Commands.Sprout(2) != null, 5));
+        Moyashi[] two = { Sprout(), Commands.Sprout(2) };
+        foreach (float along in new[] { 0.8f, 0.2f })
+        {
+            Host.Touch(two.Select((m, f) => new Touch(Camera.main.WorldToScreenPoint(Vector3.Lerp(m.transform.position, m.GetMoyashiHead(), along)), along == 0.8f ? TouchPhase.Began : TouchPhase.Moved, f)).ToArray());
+            Host.Frame();
+        }
+        Assert.Equal(0, Game.Life);
+        World.Do("wait 1");
+        Assert.Equal(0, GameObject.Find("StatusBar(Clone)/LifeGauge").transform.childCount);
     }
 
     [Fact]
@@ -202,6 +214,13 @@ public class PlayTests
         Assert.Equal((GameSystemManager.Success.NO, 0), (Game.success, Game.Life));
         Assert.True(World.RunUntil(() => GameObject.Find("ResultPopup(Clone)/FailedButtons") != null, 2));
         Assert.Contains("MissStage 1", GoogleAnalyticsConnector.Events);
+
+        // A sprout missed by a wrong swipe is not killed again when its time runs out.
+        StartWith("\"destory_interval_min\": 4.0, \"destory_interval_max\": 5.0", "\"destory_interval_min\": 1.0, \"destory_interval_max\": 1.0");
+        Begin(1);
+        Swipe(false);
+        World.Do("wait 1.5");
+        Assert.Equal(2, Game.Life);
     }
 
     [Fact]
