@@ -206,6 +206,8 @@ public class DataManager : SingletonMonoBehaviour<DataManager> {
 		this.Texts.CreateTable (textFieldArray, textTypeArray);
 		this.Texts.InsertParseData (textDataArray);
 
+		SingletonMonoBehaviour<DataManager>.Instance.UserParams.UpdateMasterVersion (masterData ["master_version"].Get<string> ());
+
 		// シングルトン辞書にテキスト情報を入れる
 		this.SetTexts ();
 
@@ -266,8 +268,9 @@ public class DataManager : SingletonMonoBehaviour<DataManager> {
 		// マスターバージョンの確認
 		string masterVersion = masterData ["master_version"].Get<string> ();
 		string localVersion  = SingletonMonoBehaviour<DataManager>.Instance.UserParams.GetUserParamForString ("master_version");
+		// The new version is recorded only once every table is written (PraseAndSaveJson), so a
+		// failed update is tried again at the next start.
 		if (masterVersion != localVersion) {
-			SingletonMonoBehaviour<DataManager>.Instance.UserParams.UpdateMasterVersion (masterVersion);
 			ret = true;
 		}
 

@@ -437,16 +437,18 @@ public class SqliteDAO
         string query = string.Format("insert into {0} values {1};", TableName, arrayVal);
         
 
+        int ret = 0;
         IntPtr stmHandle = Prepare(query);
         if (sqlite3_step(stmHandle) != SQLITE_DONE)
         {
             Debug.Log("Could not execute SQL statement.");
+            ret = 1;
         }
 
         Finalize(stmHandle);
 
         SQLiteClose(false);
-        return 1;
+        return ret;
     }
 
     //ステートメント実行

@@ -10,10 +10,9 @@ public class TextDAO : SqliteDAO
 
     public string GetText(string key)
     {
-        string query = string.Format("select value from params where key = '{0}'", (key ?? string.Empty).Replace("'", "''"));
+        string query = string.Format("select value from text where key = '{0}'", (key ?? string.Empty).Replace("'", "''"));
         DataTable dt = ExecuteQuery(query);
-        // Throws if no row matches the key; the query reads the params table, not the text table
-        // set as TableName.
+        // Throws if no row matches the key.
         string text = (string)dt.Rows[0]["value"];
         return text;
     }
