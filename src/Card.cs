@@ -20,6 +20,7 @@ public class Card : MonoBehaviour {
 	private Text		researchNextLevelTxt_;
 	private Text		priceTxt_;
 	private Text		lackTxt_;
+	private Color		priceColor_;
 
 	private bool		releaseFlag_;
 
@@ -41,6 +42,7 @@ public class Card : MonoBehaviour {
 		researchNextLevelTxt_ = transform.FindChild("MoyashiDetail/NextLevelBG/ResearchLevel").GetComponent<Text>();
 		priceTxt_		= transform.FindChild("MoyashiDetail/ResearchButton/Price").GetComponent<Text>();
 		lackTxt_		= transform.FindChild("MoyashiDetail/ResearchButton/Lack").GetComponent<Text>();
+		priceColor_		= priceTxt_.color;
 
         moyashiDatail_  = transform.FindChild("MoyashiDetail").gameObject;
         releaseInfo_    = transform.FindChild("ReleaseInfo").gameObject;
@@ -76,8 +78,9 @@ public class Card : MonoBehaviour {
             //不足テキスト表示
             transform.FindChild("MoyashiDetail/ResearchButton/Lack").gameObject.SetActive(true);
 		}else{
-			// The red colour and disabled button set above are never reset here, even once money
-			// is enough.
+			// Enough money again undoes the red colour and the disabled button.
+			priceTxt_.color = priceColor_;
+			(this.transform.FindChild("MoyashiDetail/ResearchButton").GetComponent<Button>()).interactable = true;
 			priceTxt_.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
 
             // 不足テキスト非表示

@@ -78,9 +78,7 @@ public class RulePopup : MonoBehaviour {
 		offset = new Vector3(0f, 0f, 0f);
 		if (moyashiTypeList[GameSystemManager.SwipeDirection.Push].Count % 2 == 0)
 		{
-			// Push shifts right by half a margin while Pull shifts left, so the two even-count
-			// rows are offset in opposite directions.
-			offset = new Vector3(RULE_MOYASHI_MARGIN / 2, 0f, 0f);
+			offset = new Vector3(-(RULE_MOYASHI_MARGIN / 2), 0f, 0f);
 		}
 		foreach (Moyashi.Type moyashiType in moyashiTypeList[GameSystemManager.SwipeDirection.Push])
 		{
