@@ -206,7 +206,7 @@ public class DataManager : SingletonMonoBehaviour<DataManager> {
 		this.Texts.CreateTable (textFieldArray, textTypeArray);
 		this.Texts.InsertParseData (textDataArray);
 
-		SingletonMonoBehaviour<DataManager>.Instance.UserParams.UpdateMasterVersion (masterData ["master_version"].Get<string> ());
+		this.UserParams.UpdateMasterVersion (masterData ["master_version"].Get<string> ());
 
 		// シングルトン辞書にテキスト情報を入れる
 		this.SetTexts ();

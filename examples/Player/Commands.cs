@@ -90,7 +90,7 @@ public static class Commands
     /// Fingers moved along their paths (from 0 to 1) as touches over a few frames: began, moved,
     /// ended, each with its move since the frame before.
     /// </summary>
-    private static void Touches(params Func<float, Vector2>[] fingers)
+    public static void Touches(params Func<float, Vector2>[] fingers)
     {
         for (int i = 0; i <= SWIPE_FRAMES; i++)
         {

@@ -193,11 +193,7 @@ public class PlayTests
         // Two fingers push two sprouts in the same frames: both lives go, and both their icons.
         Assert.True(World.RunUntil(() => Commands.Sprout(2) != null, 5));
         Moyashi[] two = { Sprout(), Commands.Sprout(2) };
-        foreach (float along in new[] { 0.8f, 0.2f })
-        {
-            Host.Touch(two.Select((m, f) => new Touch(Camera.main.WorldToScreenPoint(Vector3.Lerp(m.transform.position, m.GetMoyashiHead(), along)), along == 0.8f ? TouchPhase.Began : TouchPhase.Moved, f)).ToArray());
-            Host.Frame();
-        }
+        Commands.Touches(two.Select(m => (Func<float, Vector2>)(t => Camera.main.WorldToScreenPoint(Vector3.Lerp(m.transform.position, m.GetMoyashiHead(), 0.8f - 0.6f * t)))).ToArray());
         Assert.Equal(0, Game.Life);
         World.Do("wait 1");
         Assert.Equal(0, GameObject.Find("StatusBar(Clone)/LifeGauge").transform.childCount);
