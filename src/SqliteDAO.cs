@@ -13,7 +13,7 @@ public class SqliteDAO
 
     private const int SQLITE_OK = 0;
     private const int SQLITE_ERROR = 1;
-    private const int SQLITE_INTERVAL = 2;
+    private const int SQLITE_INTERNAL = 2;
     private const int SQLITE_ROW = 100;
     private const int SQLITE_DONE = 101;
     private const int SQLITE_INTEGER = 1;
@@ -44,7 +44,7 @@ public class SqliteDAO
     private static extern int sqlite3_finalize(IntPtr stmHandle);
 	
     [DllImport("__Internal", EntryPoint="sqlite3_reset")]
-    private static extern IntPtr sqlite3_reset(IntPtr db);
+    private static extern IntPtr sqlite3_reset(IntPtr stmHandle);
 
     [DllImport("__Internal", EntryPoint="sqlite3_errmsg")]
     private static extern IntPtr sqlite3_errmsg(IntPtr db);
@@ -99,7 +99,7 @@ public class SqliteDAO
     private static extern int sqlite3_finalize(IntPtr stmHandle);
 	
     [DllImport ("sqlite3", EntryPoint="sqlite3_reset")]
-    private static extern IntPtr sqlite3_reset(IntPtr db);
+    private static extern IntPtr sqlite3_reset(IntPtr stmHandle);
 	
 	[DllImport ("sqlite3", EntryPoint="sqlite3_errmsg")]
     private static extern IntPtr sqlite3_errmsg(IntPtr db);
@@ -256,7 +256,7 @@ public class SqliteDAO
 
         //アクセスアラート
         int ret = SQLiteOpen();
-        if (ret != 0)
+        if (ret != SQLITE_OK)
         {
             Debug.Log("cannot open sqlite.");
             return ret;
@@ -294,7 +294,7 @@ public class SqliteDAO
     {
         //アクセスアラート
         int ret = SQLiteOpen();
-        if (ret != 0)
+        if (ret != SQLITE_OK)
         {
             Debug.Log("cannot open sqlite.");
             return ret;
@@ -341,7 +341,7 @@ public class SqliteDAO
         bool flag = false;
         string sql = "SELECT count(*) FROM sqlite_master WHERE type='table' AND name= '"+TableName+"';";
         ret = sqlite3_prepare_v2(database_, sql, -1, out stmHandle , IntPtr.Zero);
-        if (ret == 0)
+        if (ret == SQLITE_OK)
         {
             while (sqlite3_step(stmHandle) == SQLITE_ROW)
             {
@@ -360,7 +360,7 @@ public class SqliteDAO
     {
         IntPtr stmHandle;
 
-        if (sqlite3_prepare_v2(database_, query, -1,out stmHandle, IntPtr.Zero) != 0)
+        if (sqlite3_prepare_v2(database_, query, -1,out stmHandle, IntPtr.Zero) != SQLITE_OK)
         {
             IntPtr errMsg = sqlite3_errmsg(database_);
             Debug.Log(Marshal.PtrToStringAnsi(errMsg));
@@ -392,7 +392,7 @@ public class SqliteDAO
     //初期データ登録（初回のみ）
     public int InsertParseData(ArrayList initDatas)
     {
-        if (SQLiteOpen() != 0)
+        if (SQLiteOpen() != SQLITE_OK)
         {
             return 1;
         }
@@ -492,7 +492,7 @@ public class SqliteDAO
     public DataTable ExecuteQuery(string query, bool dbOpenFlag = true, object[] values = null)
     {
         if (dbOpenFlag){
-            if (SQLiteOpen() != 0)
+            if (SQLiteOpen() != SQLITE_OK)
             {
                 Debug.Log("Could not open SQL.");
             }
@@ -570,7 +570,7 @@ public class SqliteDAO
     public int CountAllDBData(string colName = "id")
     {
         int num = 0;
-        if (SQLiteOpen() != 0)
+        if (SQLiteOpen() != SQLITE_OK)
         {
             Debug.Log("Could not open SQL.");
             return -1;
@@ -604,7 +604,7 @@ public class SqliteDAO
     public int CountDataBySentence(string where, string id = "id")
     {
         int num = 0;
-        if (SQLiteOpen() != 0)
+        if (SQLiteOpen() != SQLITE_OK)
         {
             Debug.Log("Could not open SQL.");
             return -1;
@@ -631,7 +631,7 @@ public class SqliteDAO
     public int SumDataByColom(string colomName)
     {
         int num = 0;
-        if (SQLiteOpen() != 0)
+        if (SQLiteOpen() != SQLITE_OK)
         {
             Debug.Log("Could not open SQL.");
             return -1;
@@ -658,7 +658,7 @@ public class SqliteDAO
 
     public int CountDataByQuery(string query){
         int num = 0;
-        if(SQLiteOpen() != 0){
+        if(SQLiteOpen() != SQLITE_OK){
             Debug.Log("Could not open SQL.");
             return -1;
         }
@@ -681,7 +681,7 @@ public class SqliteDAO
     //クエリ実行終了処理
     private void Finalize(IntPtr stmHandle)
     {
-        if (sqlite3_finalize(stmHandle) != 0)
+        if (sqlite3_finalize(stmHandle) != SQLITE_OK)
         {
             Debug.Log("Could not finalize SQL statement.");
         }
@@ -689,7 +689,7 @@ public class SqliteDAO
 
     public int DropTable()
     {
-        if (SQLiteOpen() != 0)
+        if (SQLiteOpen() != SQLITE_OK)
         {
             Debug.Log("Could not open SQL.");
         }
