@@ -158,7 +158,7 @@ public class Card : MonoBehaviour {
 
         // Below level 3 shows the next level's price; at 3 both price and shortage texts are
         // hidden.
-        if (researchLevel_ < 3)
+        if (researchLevel_ < MAX_RESEARCH_LEVEL)
         {
             int condition = conditionArr_[researchLevel_ - 1];
             printPrice = string.Format("{0}えん", condition.ToString());
@@ -172,7 +172,7 @@ public class Card : MonoBehaviour {
     }
 
     private void SetResearchLevel() {
-        if (this.researchLevel_ >= 3)
+        if (this.researchLevel_ >= MAX_RESEARCH_LEVEL)
         {
             this.researchLevelTxt_.text = "研究レベルMAX";
             transform.FindChild("MoyashiDetail/ResearchButton").gameObject.SetActive(false);
@@ -216,7 +216,7 @@ public class Card : MonoBehaviour {
     /// around the database write.
     /// </summary>
     public void OnResearchLevelUpButton() {
-        if(this.researchLevel_ >= 3){
+        if(this.researchLevel_ >= MAX_RESEARCH_LEVEL){
 			return;
 		}
 
@@ -247,7 +247,7 @@ public class Card : MonoBehaviour {
         // 共通ポップアップで説明文を出す
         string message = string.Empty;
         // Level 3 uses the max-level message, lower levels the normal one.
-        if(researchLevel_ >= 3){
+        if(researchLevel_ >= MAX_RESEARCH_LEVEL){
             message = SingletonMonoBehaviour<DataManager>.Instance.Text["levelup_text_2"];
         }else{
             message = SingletonMonoBehaviour<DataManager>.Instance.Text["levelup_text_1"];
