@@ -49,7 +49,7 @@ public class Moyashi : MonoBehaviour {
 	bool miss_  = false;
 	float firstHitDistance_ = 0;
 	float moveHitDistance_  = 0;
-	bool test_;
+	bool judged_;
 	bool alphaOn_ = false;
 
 	float moyashiScale;
@@ -350,22 +350,22 @@ public class Moyashi : MonoBehaviour {
 
 	/// <summary>
 	/// A swipe counts only once the head distance changes by more than 1 unit. Moving closer means
-	/// Pull, moving away means Push. test_ ensures that only the first qualifying swipe is scored.
+	/// Pull, moving away means Push. judged_ ensures that only the first qualifying swipe is scored.
 	/// </summary>
 	public void MoyashiJude(){
-		if (!test_) {
+		if (!judged_) {
 				if (firstHitDistance_ > moveHitDistance_ + 1) {
 					// ChangeScore runs before UpMove/DownMove because those read isSuccess_, which
 					// ChangeScore is expected to set.
 					SingletonMonoBehaviour<GameSystemManager>.Instance.ChangeScore (SingletonMonoBehaviour<GameSystemManager>.Instance.MoyashiRule [type_].direction_, 
 					                                                                GameSystemManager.SwipeDirection.Pull);
 					UpMove (SingletonMonoBehaviour<GameSystemManager>.Instance.isSuccess_);
-					test_ = true;
+					judged_ = true;
 				} else if (firstHitDistance_ + 1 < moveHitDistance_) {
 					SingletonMonoBehaviour<GameSystemManager>.Instance.ChangeScore (SingletonMonoBehaviour<GameSystemManager>.Instance.MoyashiRule [type_].direction_, 
 					                                                                GameSystemManager.SwipeDirection.Push);
 					DownMove (SingletonMonoBehaviour<GameSystemManager>.Instance.isSuccess_);
-					test_ = true;
+					judged_ = true;
 				}
 		}
 	}
