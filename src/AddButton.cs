@@ -27,7 +27,7 @@ public class AddButton : MonoBehaviour {
         yield return new WaitForSeconds(3.5f);
 
         //ボタンを作って、サイズとポジションを調整
-        GameObject returnButton = (GameObject)Instantiate(returnButton_);
+        GameObject returnButton = Instantiate(returnButton_);
         returnButton.transform.SetAsLastSibling();
         // worldPositionStays false keeps the prefab's local layout inside the new parent; the
         // earlier SetAsLastSibling runs before the reparent, so sibling order is whatever
@@ -35,12 +35,12 @@ public class AddButton : MonoBehaviour {
         returnButton.transform.SetParent(gameObject.transform, false);
 
         //ボタンを作って、サイズとポジションを調整
-        GameObject postButton = (GameObject)Instantiate(postButton_);
+        GameObject postButton = Instantiate(postButton_);
         postButton.transform.SetAsLastSibling();
         postButton.transform.SetParent(gameObject.transform, false);
 
         //ボタンを作って、サイズとポジションを調整
-        GameObject watchButton = (GameObject)Instantiate(watchButton_);
+        GameObject watchButton = Instantiate(watchButton_);
         watchButton.transform.SetAsLastSibling();
         watchButton.transform.SetParent(gameObject.transform, false);
 

@@ -27,7 +27,7 @@ public class GameStartButton : CommonButton {
         // TutorialPopup closes.
         if (tutorialText != "NULL")
         {
-            GameObject commonPopup = Instantiate((GameObject)Resources.Load("Prefabs/UI/TutorialPopupCanvas")) as GameObject;
+            GameObject commonPopup = Instantiate((GameObject)Resources.Load("Prefabs/UI/TutorialPopupCanvas"));
             commonPopup.GetComponent<TutorialPopup>().SetText(tutorialText);
         }else{
             SingletonMonoBehaviour<GameSystemManager>.Instance.GameStart();

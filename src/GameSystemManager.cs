@@ -130,7 +130,7 @@ public class GameSystemManager : SingletonMonoBehaviour<GameSystemManager> {
 		resultPopup_.transform.SetParent(canvas_.transform, false);
 
 		resultPopup_.SetActive(false);
-		Score = default(int);
+		Score = 0;
 		if (GoalScore <= 0) {
 			GoalScore = 20;
 		}

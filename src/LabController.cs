@@ -37,8 +37,7 @@ public class LabController : SingletonMonoBehaviour<LabController>
     }
 
     private void AddUI() {
-        UnityEngine.Object obj = Resources.Load("Prefabs/LabScene/LabUI");
-        labCanvas_ = (GameObject)Instantiate(obj);
+        labCanvas_ = (GameObject)Instantiate(Resources.Load("Prefabs/LabScene/LabUI"));
     }
 
     private void AddCards() {
@@ -51,7 +50,7 @@ public class LabController : SingletonMonoBehaviour<LabController>
             int[] condition = new int[] { (int)row["level_2_condition"], (int)row["level_3_condition"] };
 
 
-            AddCard((int)row["id"], (Moyashi.Type)((int)row["type"]) ,(string)row["name"], researchLevel, (int)row["star_condition"], condition);
+            AddCard((int)row["id"], (Moyashi.Type)row["type"] ,(string)row["name"], researchLevel, (int)row["star_condition"], condition);
         }
     }
 

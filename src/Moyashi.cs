@@ -202,7 +202,7 @@ public class Moyashi : MonoBehaviour {
 					SingletonMonoBehaviour<SoundManager>.Instance.PlaySE (SoundType.PickNormal);
 				}
 
-				GameObject effect = Instantiate (moyashiEffect_ ) as GameObject;
+				GameObject effect = Instantiate (moyashiEffect_ );
 				effect.GetComponent<MoyashiEffect>().SetEffect( effectPosition_, true);
 				Debug.Log("success_Effect");
 
@@ -279,7 +279,7 @@ public class Moyashi : MonoBehaviour {
 	public void DownMove(bool isSuccess){
 		if (status_ != State.Move) {
 			if (isSuccess) {
-				GameObject effect = Instantiate (moyashiEffect_ ) as GameObject;
+				GameObject effect = Instantiate (moyashiEffect_ );
 				effect.GetComponent<MoyashiEffect>().SetEffect( effectPosition_, true);
 				Debug.Log("success_Effect");
 				status_ = State.Move;
@@ -315,12 +315,12 @@ public class Moyashi : MonoBehaviour {
 	}
 
 	void EffectKareMoyashi(){
-		GameObject effect = Instantiate (yaseMoyashi_) as GameObject;
+		GameObject effect = Instantiate (yaseMoyashi_);
 		effect.gameObject.transform.position = gameObject.transform.position + transform.up * 2;
 		effect.gameObject.transform.localRotation = gameObject.transform.localRotation;
 		effect.gameObject.transform.localScale = effect.gameObject.transform.localScale * moyashiScale;
 		if( !isDead){
-			GameObject effectsuccess = Instantiate (moyashiEffect_) as GameObject;
+			GameObject effectsuccess = Instantiate (moyashiEffect_);
 			effectsuccess.GetComponent<MoyashiEffect>().SetEffect(effectPosition_, false);
 		}
 		Debug.Log("kare_Effect");

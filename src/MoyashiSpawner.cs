@@ -111,7 +111,7 @@ public class MoyashiSpawner : SingletonMonoBehaviour<MoyashiSpawner>
 	}
 
 	public void Start(){
-		moyashiParent_ = (GameObject)GameObject.Instantiate (parent_);
+		moyashiParent_ = GameObject.Instantiate (parent_);
 	}
 
 	/// <summary>
@@ -190,7 +190,7 @@ public class MoyashiSpawner : SingletonMonoBehaviour<MoyashiSpawner>
 		if (SingletonMonoBehaviour<GameSystemManager>.Instance.Status == GameSystemManager.GameStatus.Play
 		    || SingletonMonoBehaviour<GameSystemManager>.Instance.success == GameSystemManager.Success.Yes) {
 			if (moyashiType == Moyashi.Type.Normal) {
-				GameObject moyashi = (GameObject)GameObject.Instantiate (setMoyahiobj_);
+				GameObject moyashi = GameObject.Instantiate (setMoyahiobj_);
 				// Sprout scale is 1.5 times the stage size; each sprout's wither time is drawn
 				// from the stage range.
 				moyashi.GetComponent<Moyashi> ().SetMoyashi (spawnInfo.direction, Moyashi.Type.Normal, offSetPosition_, 1.5f * (float)moyashiScale_, Random.Range ((float)yaseSpeedMin_, (float)yaseSpeedMax_));
@@ -198,47 +198,47 @@ public class MoyashiSpawner : SingletonMonoBehaviour<MoyashiSpawner>
 				moyashi.transform.SetParent (moyashiParent_.transform);
 			} else {
 				if (moyashiType == Moyashi.Type.Regent) {
-					GameObject moyashi = (GameObject)GameObject.Instantiate (setRegentmoyashiObj_);
+					GameObject moyashi = GameObject.Instantiate (setRegentmoyashiObj_);
 					moyashi.GetComponent<Moyashi> ().SetMoyashi (spawnInfo.direction, Moyashi.Type.Regent, offSetPosition_, 1.5f * (float)moyashiScale_, Random.Range ((float)yaseSpeedMin_, (float)yaseSpeedMax_));
 					moyashiList_[placeIndex] = moyashi;
 					moyashi.transform.SetParent (moyashiParent_.transform);
 				} else if (moyashiType == Moyashi.Type.Itsutsugo) {
-					GameObject moyashi = (GameObject)GameObject.Instantiate (setItsuitsugoMoyashi_);
+					GameObject moyashi = GameObject.Instantiate (setItsuitsugoMoyashi_);
 					moyashi.GetComponent<Moyashi> ().SetMoyashi (spawnInfo.direction, Moyashi.Type.Itsutsugo, offSetPosition_, 1.5f * (float)moyashiScale_, Random.Range ((float)yaseSpeedMin_, (float)yaseSpeedMax_));
 					moyashiList_[placeIndex] = moyashi;
 					moyashi.transform.SetParent (moyashiParent_.transform);
 				} else if (moyashiType == Moyashi.Type.Neko) {
-					GameObject moyashi = (GameObject)GameObject.Instantiate (setNekoMoyashi_);
+					GameObject moyashi = GameObject.Instantiate (setNekoMoyashi_);
 					moyashi.GetComponent<Moyashi> ().SetMoyashi (spawnInfo.direction, Moyashi.Type.Neko, offSetPosition_, 1.5f * (float)moyashiScale_, Random.Range ((float)yaseSpeedMin_, (float)yaseSpeedMax_));
 					moyashiList_[placeIndex] = moyashi;
 					moyashi.transform.SetParent (moyashiParent_.transform);
 				} else if (moyashiType == Moyashi.Type.Slime) {
-					GameObject moyashi = (GameObject)GameObject.Instantiate (setSlimeMoyashi_);
+					GameObject moyashi = GameObject.Instantiate (setSlimeMoyashi_);
 					moyashi.GetComponent<Moyashi> ().SetMoyashi (spawnInfo.direction, Moyashi.Type.Slime, offSetPosition_, 1.5f * (float)moyashiScale_, Random.Range ((float)yaseSpeedMin_, (float)yaseSpeedMax_));
 					moyashiList_[placeIndex] = moyashi;
 					moyashi.transform.SetParent (moyashiParent_.transform);
 				} else if (moyashiType == Moyashi.Type.Gariben) {
-					GameObject moyashi = (GameObject)GameObject.Instantiate (setGaribenMoyashi_);
+					GameObject moyashi = GameObject.Instantiate (setGaribenMoyashi_);
 					moyashi.GetComponent<Moyashi> ().SetMoyashi (spawnInfo.direction, Moyashi.Type.Gariben, offSetPosition_, 1.5f * (float)moyashiScale_, Random.Range ((float)yaseSpeedMin_, (float)yaseSpeedMax_));
 					moyashiList_[placeIndex] = moyashi;
 					moyashi.transform.SetParent (moyashiParent_.transform);
 				} else if (moyashiType == Moyashi.Type.Kinoko) {
-					GameObject moyashi = (GameObject)GameObject.Instantiate (setKinokoMoyashi_);
+					GameObject moyashi = GameObject.Instantiate (setKinokoMoyashi_);
 					moyashi.GetComponent<Moyashi> ().SetMoyashi (spawnInfo.direction, Moyashi.Type.Kinoko, offSetPosition_, 1.5f * (float)moyashiScale_, Random.Range ((float)yaseSpeedMin_, (float)yaseSpeedMax_));
 					moyashiList_[placeIndex] = moyashi;
 					moyashi.transform.SetParent (moyashiParent_.transform);
 				} else if (moyashiType == Moyashi.Type.Moyai) {
-					GameObject moyashi = (GameObject)GameObject.Instantiate (setMoyai_);
+					GameObject moyashi = GameObject.Instantiate (setMoyai_);
 					moyashi.GetComponent<Moyashi> ().SetMoyashi (spawnInfo.direction, Moyashi.Type.Moyai, offSetPosition_, 1.5f * (float)moyashiScale_, Random.Range ((float)yaseSpeedMin_, (float)yaseSpeedMax_));
 					moyashiList_[placeIndex] = moyashi;
 					moyashi.transform.SetParent (moyashiParent_.transform);
 				} else if (moyashiType == Moyashi.Type.Yopparai) {
-					GameObject moyashi = (GameObject)GameObject.Instantiate (setYopparaiMoyashi_);
+					GameObject moyashi = GameObject.Instantiate (setYopparaiMoyashi_);
 					moyashi.GetComponent<Moyashi> ().SetMoyashi (spawnInfo.direction, Moyashi.Type.Yopparai, offSetPosition_, 1.5f * (float)moyashiScale_, Random.Range ((float)yaseSpeedMin_, (float)yaseSpeedMax_));
 					moyashiList_[placeIndex] = moyashi;
 					moyashi.transform.SetParent (moyashiParent_.transform);
 				} else if (moyashiType == Moyashi.Type.Cucumber) {
-					GameObject moyashi = (GameObject)GameObject.Instantiate (setCucumber_);
+					GameObject moyashi = GameObject.Instantiate (setCucumber_);
 					moyashi.GetComponent<Moyashi> ().SetMoyashi (spawnInfo.direction, Moyashi.Type.Cucumber, offSetPosition_, 1.5f * (float)moyashiScale_, Random.Range ((float)yaseSpeedMin_, (float)yaseSpeedMax_));
 					moyashiList_[placeIndex] = moyashi;
 					moyashi.transform.SetParent (moyashiParent_.transform);
@@ -249,7 +249,7 @@ public class MoyashiSpawner : SingletonMonoBehaviour<MoyashiSpawner>
 		// After a loss, every slot fills with Yase sprouts instead.
 		if (SingletonMonoBehaviour<GameSystemManager>.Instance.Status == GameSystemManager.GameStatus.End &&
 		    SingletonMonoBehaviour<GameSystemManager>.Instance.success == GameSystemManager.Success.NO) {
-			GameObject moyashi = (GameObject)GameObject.Instantiate (setYaseMoyashi_);
+			GameObject moyashi = GameObject.Instantiate (setYaseMoyashi_);
 			moyashi.GetComponent<Moyashi> ().SetMoyashi (spawnInfo.direction, Moyashi.Type.Yase, offSetPosition_, 1.5f * (float)moyashiScale_, Random.Range ((float)yaseSpeedMin_, (float)yaseSpeedMax_));
 			moyashiList_[placeIndex] = moyashi;
 			moyashi.transform.SetParent (moyashiParent_.transform);

@@ -32,9 +32,7 @@ public class ParamsDAO : SqliteDAO
     {
         string selectSentence = string.Format("select value from params where key = '{0}'", (param ?? "").Replace("'", "''")); 
         DataTable table = ExecuteQuery(selectSentence, true);
-        float i = (float)(double)table.Rows[0]["value"];
-
-        return i;  
+        return (float)(double)table.Rows[0]["value"];
     }
 
 }

@@ -30,7 +30,7 @@ public class PostPopup : MonoBehaviour
     public void setSnsType(SNSConnector.SNSType snsType)
     {
         // Each call adds one more button, so calling it twice gives two.
-        GameObject postButton = Instantiate(postButtonPrefab_) as GameObject;
+        GameObject postButton = Instantiate(postButtonPrefab_);
         // false keeps the prefab's local layout under this popup.
         postButton.transform.SetParent(transform, false);
         postButton.GetComponent<PostButtonController>().setSnsType(snsType);

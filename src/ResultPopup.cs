@@ -31,8 +31,7 @@ public class ResultPopup : MonoBehaviour {
 		GetComponentInChildren<Image>().color = new Color(0f, 0f, 0f, 0f);
 
 		// ResultPanel.prefab をスポーン
-		var resobject = Instantiate(Resources.Load("Prefabs/GamePlayScene/ResultPanel"));
-		GameObject popupObj = (GameObject)resobject;
+		GameObject popupObj = (GameObject)Instantiate(Resources.Load("Prefabs/GamePlayScene/ResultPanel"));
 		// The spawned ResultPanel fades in over 0.8 seconds and is destroyed at that same moment.
 		Destroy(popupObj, 0.8f);
 	}

@@ -56,15 +56,15 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 		
 		DontDestroyOnLoad(this.gameObject);
 		
-		BGMsource = gameObject.AddComponent<AudioSource> () as AudioSource;
+		BGMsource = gameObject.AddComponent<AudioSource> ();
 		BGMsource.loop = true;
 
 		for (int i=0; i<SEsources.Length; i++) {
-			SEsources [i] = gameObject.AddComponent<AudioSource> () as AudioSource;
+			SEsources [i] = gameObject.AddComponent<AudioSource> ();
 		}
 		
 		for (int i=0; i<VoiceSources.Length; i++) {
-			VoiceSources [i] = gameObject.AddComponent<AudioSource> () as AudioSource;
+			VoiceSources [i] = gameObject.AddComponent<AudioSource> ();
 		}
 		
 		// Sources start silent until Update applies the stored volumes.

@@ -76,7 +76,7 @@ public class StageSelectControlelr : SingletonMonoBehaviour<StageSelectControlel
 			page.transform.SetParent(buttons, false);
 			page.transform.localPosition = new Vector3(width * i, 0, 0);
 			foreach (StageInfo stage in facilityList_[i].stageList) {
-				GameObject button = (GameObject)Instantiate(buttonPrefab);
+				GameObject button = Instantiate(buttonPrefab);
 				button.name = "Stage" + stage.stageID;
 				button.transform.SetParent(page.transform, false);
 				button.GetComponent<StageSelectButton>().StageID = stage.stageID;

@@ -14,7 +14,7 @@ public class TitlePopup : MonoBehaviour {
 	/// Wired to the popup's OK button; moves on to the scene named "InterstitialScene".
 	/// </summary>
 	public void OK(){
-		((Component)SingletonMonoBehaviour<SceneManager>.Instance).GetComponent<SceneManager>().ChangeScene("InterstitialScene");
+		SingletonMonoBehaviour<SceneManager>.Instance.GetComponent<SceneManager>().ChangeScene("InterstitialScene");
 	}
 
 }
